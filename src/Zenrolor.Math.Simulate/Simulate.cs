@@ -76,14 +76,14 @@ namespace Zenrolor.Math.Simulate
             {
                 begin = begin + 1;
             }
-            int xx = System.Math.Abs(end - begin);
+            int period = System.Math.Abs(end - begin);
             int times = count;
-            if (times > xx)
+            if (times > period)
             {
-                times = times % xx;
+                times = times % period;
                 if (times == 0)
                 {
-                    times = xx;
+                    times = period;
                 }
             }
 
@@ -164,14 +164,14 @@ namespace Zenrolor.Math.Simulate
             {
                 begin = begin + 1;
             }
-            int xx = System.Math.Abs(end - begin) * 2-2;
+            int period = System.Math.Abs(end - begin) * 2-2;
             int times = count;
-            if (times > xx)
+            if (times > period)
             {
-                times = times % xx;
+                times = times % period;
                 if (times == 0)
                 {
-                    times = xx;
+                    times = period;
                 }
             }
 
