@@ -109,8 +109,7 @@ namespace Zenrolor.Math.Database
             //Xml序列化器
             XmlSerializer serializer = new XmlSerializer(typeof(DataTable));
             //用序列化器进行反序列化
-            DataTable newDataTable = serializer.Deserialize(xmlReader) as DataTable;
-            return newDataTable;
+            return serializer.Deserialize(xmlReader) as DataTable;
         }
     }
 }

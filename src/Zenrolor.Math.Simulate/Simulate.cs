@@ -253,8 +253,7 @@ namespace Zenrolor.Math.Simulate
                 return NullResult;
             }
             random.NextDouble();
-            double s = random.NextDouble();
-            return s * (end - begin) + begin;
+            return random.NextDouble() * (end - begin) + begin;
         }
 
         #endregion
